@@ -2,7 +2,7 @@ using System.Drawing;
 using Cvb;
 using Xunit;
 
-namespace Cvb.Blob.Tests
+namespace Cvb.Tests
 {
 	public class PointLTests
 	{
