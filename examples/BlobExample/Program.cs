@@ -25,15 +25,19 @@ namespace BlobExample
 				}
 				Console.WriteLine("{0} objects", num);
 				for (int i = 0; i < num; i++) {
-					long size, x, y, dx, dy;
-					double cx, cy;
+					long size, x, y, dx, dy, numX, numY, numXY;
+					double cx, cy, perimeter, ratio, convexPerimeter, convexArea, feretMin, feretMax;
 					int holes;
 					Blob.GetSize(blob, i, out size);
 					Blob.GetBoundingBox(blob, i, out x, out y, out dx, out dy);
 					Blob.GetCenterEx(blob, i, out cx, out cy);
 					Blob.GetNumOfMeasHoles(blob, i, out holes);
-					Console.WriteLine("{0}: size {1}, box ({2}, {3}) {4} x {5}, centre ({6:F2}, {7:F2}), holes {8}",
-						i, size, x, y, dx, dy, cx, cy, holes);
+					Blob.GetPerimeter(blob, i, out numX, out numY, out numXY, out perimeter, out ratio);
+					Blob.GetConvex(blob, i, out convexPerimeter, out convexArea, out ratio, out ratio);
+					Blob.GetFeretDiamMinMax(blob, i, out feretMin, out feretMax);
+					Console.WriteLine("{0}: size {1}, box ({2}, {3}) {4} x {5}, centre ({6:F2}, {7:F2}), holes {8}, "
+						+ "perimeter {9}, convex area {10}, Feret {11:F2} to {12:F2}",
+						i, size, x, y, dx, dy, cx, cy, holes, perimeter, convexArea, feretMin, feretMax);
 				}
 			}
 			ImageLib.ReleaseObject(image);

@@ -24,6 +24,14 @@ const Object *findObject(intptr_t handle, int n, Blob **blob, int *rc)
 	return *rc == CVB_OK ? &(*blob)->list[n] : nullptr;
 }
 
+cv::Mat objectMask(const Blob *blob, const Object *object)
+{
+	cv::Mat mask;
+	cv::Rect box(object->x - blob->origin.x, object->y - blob->origin.y, object->dx, object->dy);
+	cv::compare(blob->labels(box), object->label, mask, cv::CMP_EQ);
+	return mask;
+}
+
 static void setWholeImage(Blob *b)
 {
 	b->areaPlane = b->plane;
@@ -427,6 +435,7 @@ static int analyse(Blob *b)
 	}
 	sortList(b);
 	b->labels = labels;
+	b->origin = cv::Point(b->left, b->top);
 	b->startLine = topStreaks;
 	return CVB_OK;
 }

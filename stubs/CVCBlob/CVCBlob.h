@@ -46,6 +46,7 @@ struct Blob {
 	bool hasResult;
 	double execTime;
 	cv::Mat labels;		// object labels of the area, 0 = background
+	cv::Point origin;	// image position of labels(0, 0)
 	std::vector<Object> list;
 	int openObjects, startLine;
 	int lsDepth;
@@ -55,3 +56,5 @@ struct Blob {
 Blob *findBlob(intptr_t handle);
 // the listed object n; null with rc set when there is none
 const Object *findObject(intptr_t handle, int n, Blob **blob, int *rc);
+// 255 on the pixels of a listed object, 0 elsewhere, over its bounding box
+cv::Mat objectMask(const Blob *blob, const Object *object);
