@@ -121,8 +121,7 @@ EXPORT int BlobSetArea(intptr_t handle, int plane, int left, int top, int right,
 	Blob *b = findBlob(handle);
 	if (!b)
 		return CVB_HANDLE;
-	if (!validImage(b->img, plane) || left < 0 || top < 0 || left > right || top > bottom
-		|| right >= b->img->width || bottom >= b->img->height)
+	if (!validImage(b->img, plane) || !insideImage(b->img, left, top, right, bottom))
 		return CVB_PARAM;
 	b->areaPlane = plane;
 	b->left = left;

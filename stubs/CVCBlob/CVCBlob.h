@@ -52,9 +52,13 @@ struct Blob {
 	int lsDepth;
 };
 
+// whether left <= right and top <= bottom lie in the image
+bool insideImage(const Image *img, int left, int top, int right, int bottom);
 // the live blob of a handle, or null
 Blob *findBlob(intptr_t handle);
 // the listed object n; null with rc set when there is none
 const Object *findObject(intptr_t handle, int n, Blob **blob, int *rc);
 // 255 on the pixels of a listed object, 0 elsewhere, over its bounding box
 cv::Mat objectMask(const Blob *blob, const Object *object);
+
+EXPORT int BlobExec(intptr_t handle);

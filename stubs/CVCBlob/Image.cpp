@@ -1,9 +1,11 @@
 // Replacement of the Cvb SDK's host calls for images: binary PGM (P5) and PPM (P6) files with
-// maxval 255, all-zero images, and their release.
+// maxval 255, all-zero images, and their release; and the calls of CVCBlob that write images.
 #include "CVCBlob.h"
 
 #include <fstream>
 #include <string>
+
+#include <opencv2/core.hpp>
 
 static Image *newImage(int planes, int width, int height)
 {
@@ -80,5 +82,45 @@ EXPORT int ReleaseObject(intptr_t img)
 	if (!image)
 		return CVB_PARAM;
 	delete image;
+	return CVB_OK;
+}
+
+bool insideImage(const Image *img, int left, int top, int right, int bottom)
+{
+	return left >= 0 && top >= 0 && left <= right && top <= bottom && right < img->width && bottom < img->height;
+}
+
+EXPORT int BlobGetResultImage(intptr_t handle, intptr_t img, int index)
+{
+	Blob *b = findBlob(handle);
+	Image *image = reinterpret_cast<Image *>(img);
+	if (!b)
+		return CVB_HANDLE;
+	if (!image || image->width != b->img->width || image->height != b->img->height)
+		return CVB_PARAM;
+	int rc;
+	const Object *o = findObject(handle, index, &b, &rc);
+	if (!o)
+		return rc;
+	cv::Mat mask = objectMask(b, o);
+	for (int p = 0; p < image->planes; p++) {
+		cv::Mat plane = image->plane(p);
+		plane.setTo(0);
+		mask.copyTo(plane(cv::Rect(o->x, o->y, o->dx, o->dy)));
+	}
+	return CVB_OK;
+}
+
+// rect: left, top, right and bottom, inclusive
+EXPORT int BlobBinariseImage(intptr_t src, const int *rect, int plane, int low, int high, intptr_t dst)
+{
+	Image *source = reinterpret_cast<Image *>(src), *target = reinterpret_cast<Image *>(dst);
+	if (!source || !target || target->width != source->width || target->height != source->height
+		|| plane < 0 || plane >= source->planes || low > high || !insideImage(source, rect[0], rect[1], rect[2], rect[3]))
+		return CVB_PARAM;
+	cv::Rect area(rect[0], rect[1], rect[2] - rect[0] + 1, rect[3] - rect[1] + 1);
+	cv::Mat out = target->plane(0), inside = out(area);
+	out.setTo(0);
+	cv::inRange(source->plane(plane)(area), low, high, inside);
 	return CVB_OK;
 }

@@ -26,6 +26,28 @@ namespace Cvb.Tests
 			return img;
 		}
 
+		// An all-zero image of one plane.
+		protected IMG Blank(int width, int height)
+		{
+			IntPtr img;
+			Assert.Equal(0, ImageLib.CreateGenericImage(1, width, height, out img));
+			images.Add(img);
+			return img;
+		}
+
+		// The rows of a one-plane image, written as Image takes them ('#' for 255, '.' for 0).
+		protected static string[] Rows(IMG img)
+		{
+			var path = Path.GetTempFileName();
+			Assert.Equal(0, ImageLib.SaveImageFile(img, path));
+			var text = File.ReadAllText(path, System.Text.Encoding.Latin1);
+			File.Delete(path);
+			var header = text.Split('\n', 4);
+			var width = int.Parse(header[1].Split(' ')[0]);
+			var pixels = header[3].Select(c => c == (char)255 ? '#' : c == (char)0 ? '.' : '?');
+			return pixels.Chunk(width).Select(row => new string(row)).ToArray();
+		}
+
 		public void Dispose()
 		{
 			foreach (var img in images)
