@@ -17,10 +17,18 @@ Blob *findBlob(intptr_t handle)
 	return liveBlobs.count(blob) ? blob : nullptr;
 }
 
+Blob *findResult(intptr_t handle, int *rc)
+{
+	Blob *blob = findBlob(handle);
+	*rc = !blob ? CVB_HANDLE : !blob->hasResult ? CVB_FAILED : CVB_OK;
+	return *rc == CVB_OK ? blob : nullptr;
+}
+
 const Object *findObject(intptr_t handle, int n, Blob **blob, int *rc)
 {
-	*blob = findBlob(handle);
-	*rc = !*blob ? CVB_HANDLE : !(*blob)->hasResult || n < 0 || n >= (int)(*blob)->list.size() ? CVB_FAILED : CVB_OK;
+	*blob = findResult(handle, rc);
+	if (*blob && (n < 0 || n >= (int)(*blob)->list.size()))
+		*rc = CVB_FAILED;
 	return *rc == CVB_OK ? &(*blob)->list[n] : nullptr;
 }
 
@@ -455,11 +463,10 @@ EXPORT int BlobExec(intptr_t handle)
 
 EXPORT int BlobSort(intptr_t handle)
 {
-	Blob *b = findBlob(handle);
+	int rc;
+	Blob *b = findResult(handle, &rc);
 	if (!b)
-		return CVB_HANDLE;
-	if (!b->hasResult)
-		return CVB_FAILED;
+		return rc;
 	sortList(b);
 	return CVB_OK;
 }
@@ -481,22 +488,20 @@ EXPORT int BlobGetExecTime(intptr_t handle, double *val)
 
 EXPORT int BlobGetNumBlobs(intptr_t handle, int *num)
 {
-	Blob *b = findBlob(handle);
+	int rc;
+	Blob *b = findResult(handle, &rc);
 	if (!b)
-		return CVB_HANDLE;
-	if (!b->hasResult)
-		return CVB_FAILED;
+		return rc;
 	*num = (int)b->list.size();
 	return CVB_OK;
 }
 
 EXPORT int BlobGetNumOfHoles(intptr_t handle, int *number)
 {
-	Blob *b = findBlob(handle);
+	int rc;
+	Blob *b = findResult(handle, &rc);
 	if (!b)
-		return CVB_HANDLE;
-	if (!b->hasResult)
-		return CVB_FAILED;
+		return rc;
 	*number = 0;
 	for (const Object &o : b->list)
 		*number += o.holes;

@@ -56,6 +56,8 @@ struct Blob {
 bool insideImage(const Image *img, int left, int top, int right, int bottom);
 // the live blob of a handle, or null
 Blob *findBlob(intptr_t handle);
+// the live blob of a handle that has a result; null with rc set when there is none
+Blob *findResult(intptr_t handle, int *rc);
 // the listed object n; null with rc set when there is none
 const Object *findObject(intptr_t handle, int n, Blob **blob, int *rc);
 // 255 on the pixels of a listed object, 0 elsewhere, over its bounding box

@@ -32,22 +32,20 @@ EXPORT int BlobLSEnd(intptr_t handle)
 
 EXPORT int BlobLSGetOpenObjects(intptr_t handle, intptr_t *openObjects)
 {
-	Blob *b = findBlob(handle);
+	int rc;
+	Blob *b = findResult(handle, &rc);
 	if (!b)
-		return CVB_HANDLE;
-	if (!b->hasResult)
-		return CVB_FAILED;
+		return rc;
 	*openObjects = b->openObjects;
 	return CVB_OK;
 }
 
 EXPORT int BlobLSGetStartLine(intptr_t handle, intptr_t *startLine)
 {
-	Blob *b = findBlob(handle);
+	int rc;
+	Blob *b = findResult(handle, &rc);
 	if (!b)
-		return CVB_HANDLE;
-	if (!b->hasResult)
-		return CVB_FAILED;
+		return rc;
 	*startLine = b->startLine;
 	return CVB_OK;
 }
