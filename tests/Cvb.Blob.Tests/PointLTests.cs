@@ -19,6 +19,8 @@ namespace Cvb.Tests
 			p.Offset(new Point(100, 200));
 			p.Offset(1000, 2000);
 			Assert.Equal(new PointL(1111, 2222), p);
+			Assert.Equal(1111, p.X);
+			Assert.Equal(2222, p.Y);
 
 			var f = new PointF(1.5f, -2.7f);
 			Assert.Equal(new PointL(2, -3), PointL.Round(f));

@@ -175,17 +175,17 @@ namespace Cvb
 		private long yValue;
 		#endregion
 
-		#region Private-properties
+		#region Public-properties
 		/// <summary>
 		/// accessor for x
 		/// </summary>
-		private long X
+		public long X
 		{
 			get
 			{
 				return this.xValue;
 			}
-			set
+			private set
 			{
 				this.xValue = value;
 			}
@@ -194,13 +194,13 @@ namespace Cvb
 		/// <summary>
 		/// accessor for y
 		/// </summary>
-		private long Y
+		public long Y
 		{
 			get
 			{
 				return this.yValue;
 			}
-			set
+			private set
 			{
 				this.yValue = value;
 			}
