@@ -275,7 +275,7 @@ namespace Cvb {
 		// plane	: Plane in image
 		// Returns: BLOB Analysis object for use in subsequent operations.
 		public static BLOB Create(Image.IMG img, int plane) {
-			return (BLOB)BlobLib.Create(img, plane);
+			return BlobLib.Create(img, plane);
 		}
 
 		// Create instance of BLOB object. Instance need to be disposed by calling using() clause
@@ -442,9 +442,9 @@ namespace Cvb {
 		// LEFT		= 4	// Objects touching the left border of an image are allowed 
 		// BOTTOM	= 8 // Objects touching the bottom border of an image are allowed:
 		public static int GetObjectTouchBorder(BLOB blobHandle, out TBorderMask mask) {
-			int lMaskP;
-			int ReturnValue = BlobLib.GetObjectTouchBorder(blobHandle, out lMaskP);
-			mask = (TBorderMask)lMaskP;
+			int maskP;
+			int ReturnValue = BlobLib.GetObjectTouchBorder(blobHandle, out maskP);
+			mask = (TBorderMask)maskP;
 			return ReturnValue;
 		}
 
@@ -548,9 +548,9 @@ namespace Cvb {
 		// Parameters:
 		// mode		: Pointer to extraction mode.
 		public static int GetExtractionMode(BLOB blobHandle, out TExtractionMode mode) {
-			int lModeP;
-			int ReturnValue = BlobLib.GetExtractionMode(blobHandle, out lModeP);
-			mode = (TExtractionMode)lModeP;
+			int modeP;
+			int ReturnValue = BlobLib.GetExtractionMode(blobHandle, out modeP);
+			mode = (TExtractionMode)modeP;
 			return ReturnValue;
 		}
 
