@@ -16,7 +16,6 @@ namespace Cvb
 		/// <param name="y">y value</param>
 		public PointL(long x, long y)
 		{
-			this = new PointL();
 			this.X = x;
 			this.Y = y;
 		}
